@@ -26,7 +26,7 @@ private int _fld__Activated;
 /// Use to access property Activated
 /// </summary>
 [Nolics.ORMapper.Base.IntegerValueAttribute()]
-[Nolics.ORMapper.Base.QueryConditionAttribute(Nolics.ORMapper.Base.QueryCondition.isequal, ConditionField="Activated",Optional=true )]
+[Nolics.ORMapper.Base.QueryConditionAttribute(Nolics.ORMapper.Base.QueryCondition.EqualsTo, ConditionField="Activated",Optional=true )]
 
 public virtual int Activated{
     get{ return _fld__Activated;}

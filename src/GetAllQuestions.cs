@@ -16,7 +16,7 @@ namespace Telerik.Polls.Data {
 		/// <summary>
 		/// Filters on the procedure's PollId, so this holds the poll's ID, not a question's.
 		/// </summary>
-		[QueryCondition(QueryCondition.Equal,ConditionField="PollId")]
+		[QueryCondition(QueryCondition.EqualsTo,ConditionField="PollId")]
 		[GuidValue()]
 		public virtual Guid ID {
 			get {return _fld__ID;}

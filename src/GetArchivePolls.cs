@@ -26,7 +26,7 @@ private int _fld__Archive;
 /// Use to access property Archive
 /// </summary>
 [Nolics.ORMapper.Base.IntegerValueAttribute()]
-[Nolics.ORMapper.Base.QueryConditionAttribute(Nolics.ORMapper.Base.QueryCondition.isequal, ConditionField="Archive")]
+[Nolics.ORMapper.Base.QueryConditionAttribute(Nolics.ORMapper.Base.QueryCondition.EqualsTo, ConditionField="Archive")]
 
 public virtual int Archive{
     get{ return _fld__Archive;}

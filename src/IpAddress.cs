@@ -11,9 +11,7 @@ using System.Data.Sql;
 using System.Data.SqlClient;
 using Nolics.ORMapper.Base;
 using Nolics.ORMapper.Base.Designer;
-using Nolics.ORMapper.Base.Codegen;
 
-using Nolics.ORMapper.Engine;
 using Nolics.ORMapper;
 using Telerik.DataAccess;
 using Telerik.DataAccess.CustomTypes;

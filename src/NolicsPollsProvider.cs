@@ -4,7 +4,6 @@ using Telerik.Polls.Data.Resources;
 using System.Collections.Generic;
 using System.Security.Permissions;
 using Nolics.ORMapper.Base;
-using Telerik.Polls.WebControls;
 using System.Reflection;
 using System.ComponentModel;
 using System.Security;
@@ -220,7 +219,7 @@ namespace Telerik.Polls.Data
             poll =(Poll) OdbClass.LoadByPrimaryKey(poll, odbProvider, ObDataCache.Current);
             // A loaded poll is attached to a new transaction when it has none, so the maintenance
             // methods below can commit changes through CurrentTransaction.
-            if (poll != null && poll.CurrentTransaction == null)
+            if (poll != null && ((IOdbClass)poll).CurrentTransaction == null)
             {
                 new Transaction().Join(poll);
             }

@@ -10,9 +10,7 @@ using System.Data.Sql;
 using System.Data.SqlClient;
 using Nolics.ORMapper.Base;
 using Nolics.ORMapper.Base.Designer;
-using Nolics.ORMapper.Base.Codegen;
 
-using Nolics.ORMapper.Engine;
 using Nolics.ORMapper;
 using Telerik.DataAccess;
 using Telerik.DataAccess.CustomTypes;
@@ -69,7 +67,7 @@ namespace Telerik.Polls.Data
 		/// Matches the Address column exactly, with the same 41-character width as the record.
 		/// </summary>
 		[StringValueAttribute(Length=41)]
-		[QueryConditionAttribute( QueryCondition.Equals, ConditionField="Address" )]
+		[QueryConditionAttribute( QueryCondition.EqualsTo, ConditionField="Address" )]
 		public virtual string IpAddress
 		{
 			get{ return _fld__IpAddress; }
@@ -79,7 +77,7 @@ namespace Telerik.Polls.Data
 			}
 		}
 
-		[QueryConditionAttribute( QueryCondition.Equals, ConditionField="PollID" )]
+		[QueryConditionAttribute( QueryCondition.EqualsTo, ConditionField="PollID" )]
 		[GuidValueAttribute()]
 		public virtual System.Guid PollID
 		{

@@ -1,0 +1,47 @@
+using System;
+using System.Collections.Specialized;
+using System.Configuration;
+using System.Security.Principal;
+using System.Threading;
+using Npgsql;
+using Telerik.Polls.Data;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Telerik.Polls.Data.Tests
+{
+    /// <summary>The test database of App.config, and providers started on it as the host starts them.</summary>
+    public static class Database
+    {
+        public static NolicsPollsProvider Provider(string application = null)
+        {
+            Thread.CurrentPrincipal = new GenericPrincipal(new GenericIdentity("tester"), new string[0]);
+            NolicsPollsProvider provider = new NolicsPollsProvider();
+            NameValueCollection config = new NameValueCollection { { "connectionStringName", "Polls" } };
+            if (application != null)
+            {
+                config["applicationName"] = application;
+            }
+            provider.Initialize("Polls", config);
+            return provider;
+        }
+
+        public static object Scalar(string sql, params object[] values)
+        {
+            using (NpgsqlConnection connection = new NpgsqlConnection(ConfigurationManager.ConnectionStrings["Polls"].ConnectionString))
+            {
+                connection.Open();
+                using (NpgsqlCommand command = new NpgsqlCommand(sql, connection))
+                {
+                    for (int i = 0; i < values.Length; i++)
+                    {
+                        command.Parameters.AddWithValue("p" + i, values[i]);
+                    }
+                    object result = command.ExecuteScalar();
+                    return result is DBNull ? null : result;
+                }
+            }
+        }
+    }
+}

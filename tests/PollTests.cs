@@ -1,0 +1,74 @@
+using System;
+using System.IO;
+using Nolics.ORMapper.Base;
+using Xunit;
+
+namespace Telerik.Polls.Data.Tests
+{
+    public class PollTests
+    {
+        private readonly NolicsPollsProvider provider = Database.Provider();
+
+        [Fact]
+        public void PollIsStoredUpdatedAndDeleted()
+        {
+            DateTime before = DateTime.Now.AddSeconds(-1);
+            Poll poll = (Poll)provider.CreatePoll();
+            poll.Title = "Lunch";
+            provider.UpdatePoll(poll);
+
+            Assert.Equal("Lunch", Database.Scalar("SELECT Title FROM sf_Polls_PollData WHERE ID = @p0", poll.ID));
+            Poll stored = (Poll)provider.GetPollById(poll.ID);
+            Assert.Equal("tester", stored.Owner);
+            Assert.InRange(stored.CreationDate, before, DateTime.Now);
+            Assert.InRange(stored.LastModified, before, DateTime.Now);
+
+            stored.Title = "Dinner";
+            provider.UpdatePoll(stored);
+            Assert.Equal("Dinner", Database.Scalar("SELECT Title FROM sf_Polls_PollData WHERE ID = @p0", poll.ID));
+
+            provider.DeletePoll(poll.ID);
+            Assert.Null(provider.GetPollById(poll.ID));
+            Assert.Null(provider.GetPollById(Guid.NewGuid()));
+        }
+
+        [Fact]
+        public void TitleOver200CharactersStoresNothing()
+        {
+            Poll poll = (Poll)provider.CreatePoll();
+            poll.Title = new string('t', 201);
+            Assert.Throws<LengthException>(() => provider.UpdatePoll(poll));
+            Assert.Null(provider.GetPollById(poll.ID));
+        }
+
+        [Fact]
+        public void VariablesAreKeptPerApplication()
+        {
+            NolicsPollsProvider other = Database.Provider("/other");
+            provider.SetVariable("Color", "red");
+            other.SetVariable("Color", "blue");
+            provider.SetVariable("Color", "green");
+
+            Assert.Equal("green", provider.GetVariable("Color"));
+            Assert.Equal("blue", other.GetVariable("Color"));
+            Assert.Equal("", provider.GetVariable("Unknown"));
+        }
+
+        [Fact]
+        public void ExampleHostSavesAndPrintsPoll()
+        {
+            TextWriter console = Console.Out;
+            StringWriter output = new StringWriter();
+            Console.SetOut(output);
+            try
+            {
+                Assert.Equal(0, Example.Program.Main(new[] { "Example title" }));
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            Assert.Contains("\"Example title\" by " + Environment.UserName, output.ToString());
+        }
+    }
+}
