@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Specialized;
 using System.Configuration;
+using System.Linq;
 using System.Security.Principal;
 using System.Threading;
 using Telerik.Polls;
@@ -10,7 +11,8 @@ namespace Example
 {
     /// <summary>
     /// A short host: it loads the polls provider named in App.config as the host does, saves a poll
-    /// whose title is the first argument and reads it back.
+    /// whose title is the first argument, with a question and its answers when they are given, and
+    /// reads it back.
     /// </summary>
     public static class Program
     {
@@ -18,7 +20,7 @@ namespace Example
         {
             if (args.Length == 0)
             {
-                Console.Error.WriteLine("Usage: Example.exe TITLE");
+                Console.Error.WriteLine("Usage: Example.exe TITLE [QUESTION [ANSWER...]]");
                 return 2;
             }
             // Sign-in is the host's: this one runs as the user who started it.
@@ -31,11 +33,33 @@ namespace Example
 
             Poll poll = (Poll)provider.CreatePoll();
             poll.Title = args[0];
+            if (args.Length > 1)
+            {
+                Question question = (Question)provider.CreateQuestion(poll);
+                question.Text = args[1];
+                foreach (string answer in args.Skip(2))
+                {
+                    ((Answer)provider.CreateAnswer(question)).Text = answer;
+                }
+            }
             provider.UpdatePoll(poll);
 
-            Poll stored = (Poll)provider.GetPollById(poll.ID);
-            Console.WriteLine("Saved poll {0}: \"{1}\" by {2}, created {3}", stored.ID, stored.Title, stored.Owner, stored.CreationDate);
+            Console.Write("Saved ");
+            Print(provider, (Poll)provider.GetPollById(poll.ID));
             return 0;
+        }
+
+        private static void Print(PollsProvider provider, Poll poll)
+        {
+            Console.WriteLine("poll {0}: \"{1}\" by {2}, created {3}", poll.ID, poll.Title, poll.Owner, poll.CreationDate);
+            foreach (Question question in provider.GetQuestions(poll.ID))
+            {
+                Console.WriteLine("  {0}", question.Text);
+                foreach (Answer answer in provider.GetAnswers(question.ID))
+                {
+                    Console.WriteLine("    {0}: {1} votes", answer.Text, answer.VoteCount);
+                }
+            }
         }
     }
 }

@@ -435,7 +435,7 @@ namespace Telerik.Polls.Data
                 throw new NotSupportedException(string.Format(Messages.NotSupportedType, odbClass.GetType().Name));
             }
 
-            return (IList<IQuestionItem>)((Poll)odbClass).Questions;
+            return new List<IQuestionItem>(((Poll)odbClass).Questions);
         }
 
         /// <summary>
@@ -554,7 +554,7 @@ namespace Telerik.Polls.Data
                 throw new NotSupportedException(string.Format(Messages.NotSupportedType, odbClass.GetType().Name));
             }
 
-            return (IList<IAnswerItem>)((Question)odbClass).Answers;
+            return new List<IAnswerItem>(((Question)odbClass).Answers);
         }
 
         /// <summary>
@@ -586,6 +586,10 @@ namespace Telerik.Polls.Data
             if (transaction != null)
             {
                 transaction.Rollback();
+            }
+            else
+            {
+                transaction = new Transaction();
             }
             transaction.Join(odbClass);
 
@@ -690,7 +694,7 @@ namespace Telerik.Polls.Data
                 throw new NotSupportedException(string.Format(Messages.NotSupportedType, poll.GetType().Name));
             }
 
-            return (IList<IIpAddressItem>)poll.Ips;
+            return new List<IIpAddressItem>(poll.Ips);
         }
 
         ///<summary>

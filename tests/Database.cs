@@ -27,6 +27,21 @@ namespace Telerik.Polls.Data.Tests
             return provider;
         }
 
+        /// <summary>A poll with one question and its answers, saved in one UpdatePoll.</summary>
+        public static Poll SavePoll(NolicsPollsProvider provider, string title, string question, params string[] answers)
+        {
+            Poll poll = (Poll)provider.CreatePoll();
+            poll.Title = title;
+            Question item = (Question)provider.CreateQuestion(poll);
+            item.Text = question;
+            foreach (string answer in answers)
+            {
+                ((Answer)provider.CreateAnswer(item)).Text = answer;
+            }
+            provider.UpdatePoll(poll);
+            return poll;
+        }
+
         public static object Scalar(string sql, params object[] values)
         {
             using (NpgsqlConnection connection = new NpgsqlConnection(ConfigurationManager.ConnectionStrings["Polls"].ConnectionString))

@@ -62,13 +62,14 @@ namespace Telerik.Polls.Data.Tests
             Console.SetOut(output);
             try
             {
-                Assert.Equal(0, Example.Program.Main(new[] { "Example title" }));
+                Assert.Equal(0, Example.Program.Main(new[] { "Example title", "Where?", "Pizza" }));
             }
             finally
             {
                 Console.SetOut(console);
             }
             Assert.Contains("\"Example title\" by " + Environment.UserName, output.ToString());
+            Assert.Contains("  Where?" + Environment.NewLine + "    Pizza: 0 votes", output.ToString());
         }
     }
 }
