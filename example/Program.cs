@@ -11,8 +11,8 @@ namespace Example
 {
     /// <summary>
     /// A short host: it loads the polls provider named in App.config as the host does, saves a poll
-    /// whose title is the first argument, with a question and its answers when they are given, and
-    /// reads it back.
+    /// whose title is the first argument, with a question and its answers when they are given, reads
+    /// it back, and lists every stored poll.
     /// </summary>
     public static class Program
     {
@@ -46,6 +46,14 @@ namespace Example
 
             Console.Write("Saved ");
             Print(provider, (Poll)provider.GetPollById(poll.ID));
+
+            Console.WriteLine();
+            Console.WriteLine("Stored polls:");
+            foreach (Poll stored in provider.GetAllPolls())
+            {
+                Print(provider, stored);
+            }
+            Console.WriteLine("{0} polls in all", provider.TotalOfPolls());
             return 0;
         }
 

@@ -77,6 +77,12 @@ private string _fld__Owner;
 private string _org__Owner;
     
 /// <summary>
+/// Use to access property CultureID
+/// </summary>
+private int _fld__CultureID;
+private int _org__CultureID;
+    
+/// <summary>
 /// Use to access property Questions
 /// </summary>
 private Relation__Questions _fld__Questions;
@@ -296,6 +302,26 @@ public virtual string Owner{
 
     
 /// <summary>
+/// Use to access property CultureID
+/// </summary>
+[Nolics.ORMapper.Base.IntegerValueAttribute]
+
+public virtual int CultureID{
+    get{ return _fld__CultureID;}
+    set{
+        //check if property can be assigned
+        Nolics.ORMapper.Base.OdbClassHelper.CheckAssign(this,"CultureID",_fld__CultureID, value);
+ 
+        _fld__CultureID= value;    
+        //fire property changed event
+        FirePropertyChanged("CultureID");
+
+
+    }                
+}
+
+    
+/// <summary>
 /// Use to access property Questions
 /// </summary>
 [Nolics.ORMapper.Base.RelationToAttribute(Transient=true, ChildLinkProperty="Poll")]
@@ -493,6 +519,8 @@ public virtual Relation__Ips Ips_static{
             this._org__Activated=(System.Boolean)Nolics.ORMapper.Base.BooleanValueAttribute.ValueFromDS((object)serInfo.GetValue("Activated", true));
             this._fld__Owner=(System.String)((System.String)(serInfo.GetValue("Owner", false)));
             this._org__Owner=(System.String)((System.String)(serInfo.GetValue("Owner", true)));
+            this._fld__CultureID=(System.Int32)Nolics.ORMapper.Base.IntegerValueAttribute.ValueFromDS((object)serInfo.GetValue("CultureID", false));
+            this._org__CultureID=(System.Int32)Nolics.ORMapper.Base.IntegerValueAttribute.ValueFromDS((object)serInfo.GetValue("CultureID", true));
                     // Both relations are recreated unloaded on every load. nn_LoadedDSData fills
                     // them afterwards.
                     this._fld__Questions=new Relation__Questions(this, "Poll"	
@@ -546,6 +574,7 @@ public virtual Relation__Ips Ips_static{
             serInfo.SetValue("Archive", this,Nolics.ORMapper.Base.BooleanValueAttribute.SaveAsBool(_fld__Archive), Nolics.ORMapper.Base.BooleanValueAttribute.SaveAsBool(_org__Archive), typeof(System.Boolean));
             serInfo.SetValue("Activated", this,Nolics.ORMapper.Base.BooleanValueAttribute.SaveAsBool(_fld__Activated), Nolics.ORMapper.Base.BooleanValueAttribute.SaveAsBool(_org__Activated), typeof(System.Boolean));
             serInfo.SetValue("Owner", this,_fld__Owner, _org__Owner, typeof(System.String));
+            serInfo.SetValue("CultureID", this,Nolics.ORMapper.Base.IntegerValueAttribute.ValueToDS(_fld__CultureID), Nolics.ORMapper.Base.IntegerValueAttribute.ValueToDS(_org__CultureID), typeof(System.Int32));
 
 		}
     
@@ -648,6 +677,7 @@ public virtual Relation__Ips Ips_static{
                 this._fld__Archive=_org__Archive;
                 this._fld__Activated=_org__Activated;
                 this._fld__Owner=_org__Owner;
+                this._fld__CultureID=_org__CultureID;
         }
 
         //copy the original values after an action has been committed
@@ -661,6 +691,7 @@ public virtual Relation__Ips Ips_static{
                 this._org__Archive=_fld__Archive;
                 this._org__Activated=_fld__Activated;
                 this._org__Owner=_fld__Owner;
+                this._org__CultureID=_fld__CultureID;
         }
         
         /// <summary>

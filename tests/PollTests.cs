@@ -70,6 +70,8 @@ namespace Telerik.Polls.Data.Tests
             }
             Assert.Contains("\"Example title\" by " + Environment.UserName, output.ToString());
             Assert.Contains("  Where?" + Environment.NewLine + "    Pizza: 0 votes", output.ToString());
+            Assert.Contains("Stored polls:", output.ToString());
+            Assert.EndsWith(provider.TotalOfPolls() + " polls in all" + Environment.NewLine, output.ToString());
         }
     }
 }
