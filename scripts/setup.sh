@@ -23,6 +23,6 @@ as_postgres psql -qX -v ON_ERROR_STOP=1 -c \
 if [ $fresh = 1 ]; then
     as_postgres dropdb --if-exists "$db"
 fi
-if ! as_postgres psql -qXtA -c "SELECT 1 FROM pg_database WHERE datname = '$db'" | grep -q 1; then
+if ! echo "SELECT 1 FROM pg_database WHERE datname = :'db'" | as_postgres psql -qXtA -v db="$db" | grep -q 1; then
     as_postgres createdb -O polls "$db"
 fi

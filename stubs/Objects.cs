@@ -195,6 +195,9 @@ namespace Nolics.ORMapper.Base
             }
         }
 
+        // The mapper's own checks on assignment, foreign keys, verification and loading are not
+        // reproduced: the mapped classes do their own checks (length) and the mapper reads keys
+        // when it writes.
         public static void CheckCPAssign(object obj, string property, object oldValue, object newValue)
         {
         }

@@ -42,6 +42,17 @@ namespace Telerik.Polls.Data.Tests
             return poll;
         }
 
+        /// <summary>The address of a vote in the poll, saved.</summary>
+        public static IpAddress Vote(NolicsPollsProvider provider, Poll poll, string address)
+        {
+            IpAddress ip = (IpAddress)provider.CreateIpAddress();
+            ip.Address = address;
+            ip.PollID = poll.ID;
+            ip.VoteDate = new DateTime(2021, 5, 6, 7, 8, 9);
+            provider.UpdateIpAddress(ip);
+            return ip;
+        }
+
         public static object Scalar(string sql, params object[] values)
         {
             using (NpgsqlConnection connection = new NpgsqlConnection(ConfigurationManager.ConnectionStrings["Polls"].ConnectionString))

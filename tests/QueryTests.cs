@@ -85,24 +85,14 @@ namespace Telerik.Polls.Data.Tests
             Assert.Equal(0, GetIpAddress.GetResults("10.0.0.9", archived.ID).Count);
         }
 
-        private IpAddress Vote(Poll poll, string address)
-        {
-            IpAddress ip = (IpAddress)provider.CreateIpAddress();
-            ip.Address = address;
-            ip.PollID = poll.ID;
-            ip.VoteDate = new DateTime(2021, 5, 6, 7, 8, 9);
-            provider.UpdateIpAddress(ip);
-            return ip;
-        }
-
         [Fact]
         public void VoterAddressesAreStoredFoundAndDeleted()
         {
             Poll poll = Save("A");
             Question question = (Question)provider.GetQuestions(poll.ID).Single();
             provider.IncrementAnswerCount(((Answer)provider.GetAnswers(question.ID)[0]).ID, 3);
-            IpAddress ip = Vote(poll, "10.0.0.1");
-            Vote(poll, "10.0.0.2");
+            IpAddress ip = Database.Vote(provider, poll, "10.0.0.1");
+            Database.Vote(provider, poll, "10.0.0.2");
 
             Assert.Same(ip, provider.GetIPAddress(poll.ID, "10.0.0.1"));
             Assert.Equal(new DateTime(2021, 5, 6, 7, 8, 9), ip.VoteDate);
@@ -115,7 +105,7 @@ namespace Telerik.Polls.Data.Tests
 
             provider.DeleteIPAddresses(poll.ID);
             Assert.Empty(provider.GetIPs(poll.ID));
-            Vote(poll, "10.0.0.3");
+            Database.Vote(provider, poll, "10.0.0.3");
             ((Poll)provider.GetPollById(poll.ID)).DeleteIPAddresses();
             Assert.Empty(provider.GetIPs(poll.ID));
             Assert.Equal(3, ((Poll)provider.GetPollById(poll.ID)).Votes);
@@ -125,7 +115,7 @@ namespace Telerik.Polls.Data.Tests
         public void InvalidAddressesFail()
         {
             Poll poll = Save("A");
-            Assert.Throws<LengthException>(() => Vote(poll, new string('1', 42)));
+            Assert.Throws<LengthException>(() => Database.Vote(provider, poll, new string('1', 42)));
             Assert.Empty(provider.GetIPs(poll.ID));
             Assert.Throws<ArgumentNullException>(() => provider.UpdateIpAddress(null));
         }

@@ -74,15 +74,6 @@ namespace Telerik.Polls.Data.Tests
             Assert.Equal(2, (int)Database.Scalar("SELECT ResultsBoxDisplayCounter FROM sf_Polls_PollData WHERE ID = @p0", poll.ID));
         }
 
-        private void Vote(Poll poll, string address)
-        {
-            IpAddress ip = (IpAddress)provider.CreateIpAddress();
-            ip.Address = address;
-            ip.PollID = poll.ID;
-            ip.VoteDate = DateTime.Now;
-            provider.UpdateIpAddress(ip);
-        }
-
         [Fact]
         public void ResetVotesZeroesCountsAndDeletesAddresses()
         {
@@ -93,8 +84,8 @@ namespace Telerik.Polls.Data.Tests
                 provider.IncrementAnswerCount(answer.ID, 2);
             }
             provider.IncrementVoterCount(poll.ID, 4);
-            Vote(poll, "10.0.0.1");
-            Vote(poll, "10.0.0.2");
+            Database.Vote(provider, poll, "10.0.0.1");
+            Database.Vote(provider, poll, "10.0.0.2");
 
             provider.ResetVotes(poll.ID);
 
@@ -109,7 +100,7 @@ namespace Telerik.Polls.Data.Tests
             Poll poll = Database.SavePoll(provider, "Lunch", "Where?", "Pizza", "Sushi");
             Poll other = Database.SavePoll(provider, "Other", "What?", "Kept");
             Question question = (Question)provider.GetQuestions(poll.ID).Single();
-            Vote(poll, "10.0.0.1");
+            Database.Vote(provider, poll, "10.0.0.1");
 
             provider.DeleteAnswer(((Answer)provider.GetAnswers(question.ID)[0]).ID);
             Assert.Equal(1L, Count("sf_Polls_AnswerData", "QuestionID", question.ID));
@@ -120,7 +111,7 @@ namespace Telerik.Polls.Data.Tests
 
             poll = Database.SavePoll(provider, "Lunch", "Where?", "Pizza", "Sushi");
             question = (Question)provider.GetQuestions(poll.ID).Single();
-            Vote(poll, "10.0.0.1");
+            Database.Vote(provider, poll, "10.0.0.1");
             provider.DeletePoll(poll.ID);
             Assert.Equal(0L, Count("sf_Polls_QuestionData", "PollID", poll.ID));
             Assert.Equal(0L, Count("sf_Polls_AnswerData", "QuestionID", question.ID));
