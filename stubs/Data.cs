@@ -259,6 +259,21 @@ namespace Nolics.ORMapper.Base
             values.Add(value ?? DBNull.Value);
         }
 
+        internal static string Operator(QueryCondition condition)
+        {
+            switch (condition)
+            {
+                case QueryCondition.Contains:
+                    return "LIKE";
+                case QueryCondition.GreaterThanOrEqualsTo:
+                    return ">=";
+                case QueryCondition.LessThanOrEqualsTo:
+                    return "<=";
+                default:
+                    return "=";
+            }
+        }
+
         internal NpgsqlCommand Command(string sql, NpgsqlConnection connection)
         {
             NpgsqlCommand command = new NpgsqlCommand(sql + (parts.Count == 0 ? "" : " WHERE " + string.Join(" AND ", parts)), connection);

@@ -86,7 +86,7 @@ namespace Nolics.ORMapper.Base
                 object empty = property.PropertyType.IsValueType ? Activator.CreateInstance(property.PropertyType) : null;
                 if (!condition.Optional || !Equals(value, empty))
                 {
-                    where.Add(condition.ConditionField, Query<T>.Operator(condition.Condition), value);
+                    where.Add(condition.ConditionField, Conditions.Operator(condition.Condition), value);
                 }
             }
         }
@@ -115,22 +115,7 @@ namespace Nolics.ORMapper.Base
         {
             foreach (Tuple<string, QueryCondition, object> condition in conditions)
             {
-                where.Add(condition.Item1, Operator(condition.Item2), condition.Item3);
-            }
-        }
-
-        internal static string Operator(QueryCondition condition)
-        {
-            switch (condition)
-            {
-                case QueryCondition.Contains:
-                    return "LIKE";
-                case QueryCondition.GreaterThanOrEqualsTo:
-                    return ">=";
-                case QueryCondition.LessThanOrEqualsTo:
-                    return "<=";
-                default:
-                    return "=";
+                where.Add(condition.Item1, Conditions.Operator(condition.Item2), condition.Item3);
             }
         }
     }
