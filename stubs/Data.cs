@@ -114,12 +114,7 @@ namespace Nolics.ORMapper.Base
         internal static IOdbClass Find(Type type, OdbDataProvider provider, ObDataCache cache, object[] keys)
         {
             ClassMap map = ClassMap.Of(type);
-            Conditions where = new Conditions(map);
-            for (int i = 0; i < keys.Length; i++)
-            {
-                where.Add(map.KeyColumns[i], "=", keys[i]);
-            }
-            List<IOdbClass> found = Select(map, provider, cache, where, null);
+            List<IOdbClass> found = Select(map, provider, cache, Conditions.ForKey(map, keys), null);
             if (found.Count == 0)
             {
                 cache.Remove(ObDataCache.KeyOf(provider, map, keys));
@@ -246,6 +241,17 @@ namespace Nolics.ORMapper.Base
         internal Conditions(ClassMap map)
         {
             this.map = map;
+        }
+
+        /// <summary>The row whose key columns hold the keys.</summary>
+        internal static Conditions ForKey(ClassMap map, object[] keys)
+        {
+            Conditions where = new Conditions(map);
+            for (int i = 0; i < keys.Length; i++)
+            {
+                where.Add(map.KeyColumns[i], "=", keys[i]);
+            }
+            return where;
         }
 
         internal void Add(string field, string op, object value)

@@ -160,7 +160,10 @@ namespace Nolics.ORMapper.Base
                     foreach (IOdbClass obj in group.Where(IsDeleted).OrderByDescending(o => ClassMap.Of(o.GetType()).Depth))
                     {
                         ClassMap map = ClassMap.Of(obj.GetType());
-                        Execute(connection, "DELETE FROM " + map.Table, KeyConditions(map, obj));
+                        using (NpgsqlCommand command = Conditions.ForKey(map, obj.GetPrimaryKey().Keys()).Command("DELETE FROM " + map.Table, connection))
+                        {
+                            command.ExecuteNonQuery();
+                        }
                     }
                     foreach (IOdbClass obj in group.Where(o => !IsDeleted(o)).OrderBy(o => ClassMap.Of(o.GetType()).Depth))
                     {
@@ -180,7 +183,7 @@ namespace Nolics.ORMapper.Base
                         else if (values.Changed)
                         {
                             string[] names = values.Current.Keys.ToArray();
-                            Conditions where = KeyConditions(map, obj);
+                            Conditions where = Conditions.ForKey(map, obj.GetPrimaryKey().Keys());
                             using (NpgsqlCommand command = where.Command("UPDATE " + map.Table + " SET "
                                 + string.Join(", ", names.Select((n, i) => n + " = @v" + i)), connection))
                             {
@@ -191,25 +194,6 @@ namespace Nolics.ORMapper.Base
                     }
                     dbTransaction.Commit();
                 }
-            }
-        }
-
-        private static Conditions KeyConditions(ClassMap map, IOdbClass obj)
-        {
-            Conditions where = new Conditions(map);
-            object[] keys = obj.GetPrimaryKey().Keys();
-            for (int i = 0; i < keys.Length; i++)
-            {
-                where.Add(map.KeyColumns[i], "=", keys[i]);
-            }
-            return where;
-        }
-
-        private static void Execute(NpgsqlConnection connection, string sql, Conditions where)
-        {
-            using (NpgsqlCommand command = where.Command(sql, connection))
-            {
-                command.ExecuteNonQuery();
             }
         }
 
