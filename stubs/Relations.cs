@@ -10,6 +10,7 @@ namespace Nolics.ORMapper.Base
 {
     internal interface IRelationCheck
     {
+        IOdbClass Parent { get; }
         void CheckNoneStand();
     }
 
@@ -52,8 +53,13 @@ namespace Nolics.ORMapper.Base
         {
             if (link.Constraint == ConstraintModes.Default && parent.CurrentTransaction != null)
             {
-                parent.CurrentTransaction.CheckDelete(parent, this);
+                parent.CurrentTransaction.CheckDelete(this);
             }
+        }
+
+        IOdbClass IRelationCheck.Parent
+        {
+            get { return parent; }
         }
 
         void IRelationCheck.CheckNoneStand()

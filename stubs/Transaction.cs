@@ -9,8 +9,8 @@ namespace Nolics.ORMapper.Base
     public class Transaction
     {
         private readonly List<IOdbClass> objects = new List<IOdbClass>();
-        // Parents deleted in this transaction, with the relation that must hold no child by then.
-        private readonly List<KeyValuePair<IOdbClass, IRelationCheck>> deleteChecks = new List<KeyValuePair<IOdbClass, IRelationCheck>>();
+        // Relations of parents deleted in this transaction, which must hold no child by then.
+        private readonly List<IRelationCheck> deleteChecks = new List<IRelationCheck>();
 
         internal bool Committed { get; private set; }
 
@@ -24,9 +24,9 @@ namespace Nolics.ORMapper.Base
             objects.Remove(obj);
         }
 
-        internal void CheckDelete(IOdbClass parent, IRelationCheck relation)
+        internal void CheckDelete(IRelationCheck relation)
         {
-            deleteChecks.Add(new KeyValuePair<IOdbClass, IRelationCheck>(parent, relation));
+            deleteChecks.Add(relation);
         }
 
         public void Join(IOdbClass obj)
@@ -69,11 +69,11 @@ namespace Nolics.ORMapper.Base
             {
                 obj.BeginCommit();
             }
-            foreach (KeyValuePair<IOdbClass, IRelationCheck> check in deleteChecks)
+            foreach (IRelationCheck check in deleteChecks)
             {
-                if (IsDeleted(check.Key))
+                if (IsDeleted(check.Parent))
                 {
-                    check.Value.CheckNoneStand();
+                    check.CheckNoneStand();
                 }
             }
             Write();
