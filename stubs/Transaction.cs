@@ -62,21 +62,30 @@ namespace Nolics.ORMapper.Base
             deleteChecks.Clear();
         }
 
+        /// <summary>Writes every joined object; a commit that fails rolls back before it throws.</summary>
         public void Commit()
         {
-            RaiseEvents();
-            foreach (IOdbClass obj in objects.Where(o => !IsDeleted(o)).ToArray())
+            try
             {
-                obj.BeginCommit();
-            }
-            foreach (IRelationCheck check in deleteChecks)
-            {
-                if (IsDeleted(check.Parent))
+                RaiseEvents();
+                foreach (IOdbClass obj in objects.Where(o => !IsDeleted(o)).ToArray())
                 {
-                    check.CheckNoneStand();
+                    obj.BeginCommit();
                 }
+                foreach (IRelationCheck check in deleteChecks)
+                {
+                    if (IsDeleted(check.Parent))
+                    {
+                        check.CheckNoneStand();
+                    }
+                }
+                Write();
             }
-            Write();
+            catch
+            {
+                Rollback();
+                throw;
+            }
             Committed = true;
             try
             {

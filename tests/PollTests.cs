@@ -37,8 +37,30 @@ namespace Telerik.Polls.Data.Tests
         {
             Poll poll = (Poll)provider.CreatePoll();
             poll.Title = new string('t', 201);
+            Guid id = poll.ID;
             Assert.Throws<LengthException>(() => provider.UpdatePoll(poll));
-            Assert.Null(provider.GetPollById(poll.ID));
+            Assert.Null(provider.GetPollById(id));
+        }
+
+        [Fact]
+        public void RefusedEditsLeaveStoredValuesAndVotesCount()
+        {
+            Poll poll = Database.SavePoll(provider, "Kept", "Where?", "Pizza");
+            Poll edited = (Poll)provider.GetPollById(poll.ID);
+            edited.Title = new string('t', 250);
+            Assert.Throws<LengthException>(() => provider.UpdatePoll(edited));
+            Question question = (Question)provider.GetQuestions(poll.ID)[0];
+            question.Text = new string('q', 201);
+            Assert.Throws<LengthException>(() => provider.UpdateQuestion(question));
+
+            Assert.Equal("Kept", ((Poll)provider.GetPollById(poll.ID)).Title);
+            Assert.Equal("Where?", ((Question)provider.GetQuestionById(question.ID)).Text);
+            provider.IncrementVoterCount(poll.ID, 1);
+            provider.IncrementResultsViews(poll.ID, 1);
+            provider.IncrementAnswerCount(((Answer)provider.GetAnswers(question.ID)[0]).ID, 1);
+            Assert.Equal(1, Database.Scalar("SELECT VoterNumber FROM sf_Polls_PollData WHERE ID = @p0", poll.ID));
+            Assert.Equal(1, Database.Scalar("SELECT ResultsBoxDisplayCounter FROM sf_Polls_PollData WHERE ID = @p0", poll.ID));
+            Assert.Equal(1, Database.Scalar("SELECT VoteCount FROM sf_Polls_AnswerData WHERE QuestionID = @p0", question.ID));
         }
 
         [Fact]
