@@ -274,7 +274,7 @@ namespace Telerik.Polls.Data
             IOdbClass odbClass = GetPollById(id) as IOdbClass;
             if (odbClass == null)
             {
-                throw new NotSupportedException(string.Format(Messages.NotSupportedType, odbClass.GetType().Name));
+                throw new NotSupportedException(string.Format(Messages.NotSupportedType, typeof(Poll).Name));
             }
 
             Transaction transaction = odbClass.CurrentTransaction;
@@ -346,13 +346,13 @@ namespace Telerik.Polls.Data
             IOdbClass odbClass = GetPollById(id) as IOdbClass;
             if (odbClass == null)
             {
-                throw new NotSupportedException(string.Format(Messages.NotSupportedType, odbClass.GetType().Name));
+                throw new NotSupportedException(string.Format(Messages.NotSupportedType, typeof(Poll).Name));
             }
 
             Transaction transaction = odbClass.CurrentTransaction;
-            if (transaction != null)
+            if (transaction == null)
             {
-                transaction.Rollback();
+                transaction = new Transaction();
             }
 
             ((Poll)odbClass).ResetVotes(true);
@@ -369,7 +369,7 @@ namespace Telerik.Polls.Data
             IOdbClass odbClass = GetPollById(id) as IOdbClass;
             if (odbClass == null)
             {
-                throw new NotSupportedException(string.Format(Messages.NotSupportedType, odbClass.GetType().Name));
+                throw new NotSupportedException(string.Format(Messages.NotSupportedType, typeof(Poll).Name));
             }
 
             Transaction transaction = odbClass.CurrentTransaction;
@@ -400,7 +400,7 @@ namespace Telerik.Polls.Data
             IOdbClass odbClass = GetPollById(id) as IOdbClass;
             if (odbClass == null)
             {
-                throw new NotSupportedException(string.Format(Messages.NotSupportedType, odbClass.GetType().Name));
+                throw new NotSupportedException(string.Format(Messages.NotSupportedType, typeof(Poll).Name));
             }
 
             Transaction transaction = odbClass.CurrentTransaction;
@@ -432,7 +432,7 @@ namespace Telerik.Polls.Data
             IOdbClass odbClass = GetPollById(id) as IOdbClass;
             if (odbClass == null)
             {
-                throw new NotSupportedException(string.Format(Messages.NotSupportedType, odbClass.GetType().Name));
+                throw new NotSupportedException(string.Format(Messages.NotSupportedType, typeof(Poll).Name));
             }
 
             return new List<IQuestionItem>(((Poll)odbClass).Questions);
@@ -460,7 +460,7 @@ namespace Telerik.Polls.Data
             IOdbClass odbClass = GetQuestionById(id) as IOdbClass;
             if (odbClass == null)
             {
-                throw new NotSupportedException(string.Format(Messages.NotSupportedType, odbClass.GetType().Name));
+                throw new NotSupportedException(string.Format(Messages.NotSupportedType, typeof(Question).Name));
             }
 
             Transaction transaction = odbClass.CurrentTransaction;
@@ -551,7 +551,7 @@ namespace Telerik.Polls.Data
             IOdbClass odbClass = GetQuestionById(questionId) as IOdbClass;
             if (odbClass == null)
             {
-                throw new NotSupportedException(string.Format(Messages.NotSupportedType, odbClass.GetType().Name));
+                throw new NotSupportedException(string.Format(Messages.NotSupportedType, typeof(Question).Name));
             }
 
             return new List<IAnswerItem>(((Question)odbClass).Answers);
@@ -579,15 +579,11 @@ namespace Telerik.Polls.Data
             IOdbClass odbClass = GetAnswerById(id) as IOdbClass;
             if (odbClass == null)
             {
-                throw new NotSupportedException(string.Format(Messages.NotSupportedType, odbClass.GetType().Name));
+                throw new NotSupportedException(string.Format(Messages.NotSupportedType, typeof(Answer).Name));
             }
 
             Transaction transaction = odbClass.CurrentTransaction;
-            if (transaction != null)
-            {
-                transaction.Rollback();
-            }
-            else
+            if (transaction == null)
             {
                 transaction = new Transaction();
             }
@@ -628,7 +624,7 @@ namespace Telerik.Polls.Data
             IOdbClass odbClass = GetAnswerById(id) as IOdbClass;
             if (odbClass == null)
             {
-                throw new NotSupportedException(string.Format(Messages.NotSupportedType, odbClass.GetType().Name));
+                throw new NotSupportedException(string.Format(Messages.NotSupportedType, typeof(Answer).Name));
             }
 
             Transaction transaction = odbClass.CurrentTransaction;
@@ -691,7 +687,7 @@ namespace Telerik.Polls.Data
             Poll poll = GetPollById(pollId) as Poll;
             if (poll == null)
             {
-                throw new NotSupportedException(string.Format(Messages.NotSupportedType, poll.GetType().Name));
+                throw new NotSupportedException(string.Format(Messages.NotSupportedType, typeof(Poll).Name));
             }
 
             return new List<IIpAddressItem>(poll.Ips);
@@ -763,13 +759,13 @@ namespace Telerik.Polls.Data
             IOdbClass odbClass = GetPollById(pollId) as IOdbClass;
             if (odbClass == null)
             {
-                throw new NotSupportedException(string.Format(Messages.NotSupportedType, odbClass.GetType().Name));
+                throw new NotSupportedException(string.Format(Messages.NotSupportedType, typeof(Poll).Name));
             }
 
             Transaction transaction = odbClass.CurrentTransaction;
-            if (transaction != null)
+            if (transaction == null)
             {
-                transaction.Rollback();
+                transaction = new Transaction();
             }
 
             foreach (IpAddress ip in ((Poll)odbClass).Ips)

@@ -103,8 +103,12 @@ namespace Telerik.Polls.Data.Tests
             Assert.Null(provider.GetIPAddress(poll.ID, "10.0.0.1"));
             Assert.Throws<NotSupportedException>(() => provider.DeleteIPAddress(poll.ID, "10.0.0.1"));
 
+            Poll edited = (Poll)provider.GetPollById(poll.ID);
+            edited.Title = "B";
             provider.DeleteIPAddresses(poll.ID);
+            provider.UpdatePoll(edited);
             Assert.Empty(provider.GetIPs(poll.ID));
+            Assert.Equal("B", ((Poll)provider.GetPollById(poll.ID)).Title);
             Database.Vote(provider, poll, "10.0.0.3");
             ((Poll)provider.GetPollById(poll.ID)).DeleteIPAddresses();
             Assert.Empty(provider.GetIPs(poll.ID));

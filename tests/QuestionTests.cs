@@ -86,12 +86,16 @@ namespace Telerik.Polls.Data.Tests
             provider.IncrementVoterCount(poll.ID, 4);
             Database.Vote(provider, poll, "10.0.0.1");
             Database.Vote(provider, poll, "10.0.0.2");
+            Poll edited = (Poll)provider.GetPollById(poll.ID);
+            edited.Title = "Dinner";
 
             provider.ResetVotes(poll.ID);
+            provider.UpdatePoll(edited);
 
             Assert.Equal(0L, (long)Database.Scalar("SELECT coalesce(sum(VoteCount), 0) FROM sf_Polls_AnswerData WHERE QuestionID = @p0", question.ID));
             Assert.Equal(0, (int)Database.Scalar("SELECT VoterNumber FROM sf_Polls_PollData WHERE ID = @p0", poll.ID));
             Assert.Equal(0L, Count("sf_Polls_IPData", "PollID", poll.ID));
+            Assert.Equal("Dinner", Database.Scalar("SELECT Title FROM sf_Polls_PollData WHERE ID = @p0", poll.ID));
         }
 
         [Fact]
