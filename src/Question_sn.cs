@@ -148,17 +148,17 @@ namespace Telerik.Polls.Data {
 		#endregion
 
 		#region ** events
-		private PropertyChangedEventHandler d;
+		private PropertyChangedEventHandler nn_propertyChanged;
 		public event PropertyChangedEventHandler PropertyChanged	{
 			// Add and remove lock the instance, so subscribing from several threads cannot lose a
 			// handler.
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			add	{d += value;}
+			add	{nn_propertyChanged += value;}
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove {d -= value;}
+			remove {nn_propertyChanged -= value;}
 		}
 		public virtual void FirePropertyChanged(String propertyName) {
-			OdbClassHelper.PropertyChanged(d,this,propertyName);
+			OdbClassHelper.PropertyChanged(nn_propertyChanged,this,propertyName);
 		}
 		#endregion
 
