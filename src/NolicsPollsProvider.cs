@@ -41,7 +41,7 @@ namespace Telerik.Polls.Data
                 if (string.IsNullOrEmpty(config["description"]))
                 {
                     config.Remove("description");
-                    config.Add("description", Messages.M0000);
+                    config.Add("description", Messages.UnspecifiedError);
                 }
                 #region Package names
                 SecurityPermission permission =

@@ -59,9 +59,9 @@ namespace Telerik.Polls.Data.Resources {
         /// <summary>
         ///   Looks up a localized string similar to Unspecified error!.
         /// </summary>
-        internal static string M0000 {
+        internal static string UnspecifiedError {
             get {
-                return ResourceManager.GetString("M0000", resourceCulture);
+                return ResourceManager.GetString("UnspecifiedError", resourceCulture);
             }
         }
         
