@@ -289,14 +289,14 @@ namespace Telerik.Polls.Data
 		{
 			// Each column is read twice: the current value and the original one kept for undo and
 			// change tracking.
-			_fld__ID  = (System.Guid)GuidValueAttribute.ValueFromDS( serInfo.GetValue( "ID", false ) );
-			_org__ID  = (System.Guid)GuidValueAttribute.ValueFromDS( serInfo.GetValue( "ID", true ) );
+			_fld__ID  = GuidValueAttribute.ValueFromDS( serInfo.GetValue( "ID", false ) );
+			_org__ID  = GuidValueAttribute.ValueFromDS( serInfo.GetValue( "ID", true ) );
 			_fld__Address  = (System.String)serInfo.GetValue( "Address", false );
 			_org__Address  = (System.String)serInfo.GetValue( "Address", true );
-			_fld__VoteDate  = (System.DateTime)UtcDateTimeValueAttribute.ValueFromDS( serInfo.GetValue( "VoteDate", false ) );
-			_org__VoteDate  = (System.DateTime)UtcDateTimeValueAttribute.ValueFromDS( serInfo.GetValue( "VoteDate", true ) );
-			_fld__PollID  = (System.Guid)GuidValueAttribute.ValueFromDS( serInfo.GetValue( "PollID", false ) );
-			_org__PollID  = (System.Guid)GuidValueAttribute.ValueFromDS( serInfo.GetValue( "PollID", true ) );
+			_fld__VoteDate  = UtcDateTimeValueAttribute.ValueFromDS( serInfo.GetValue( "VoteDate", false ) );
+			_org__VoteDate  = UtcDateTimeValueAttribute.ValueFromDS( serInfo.GetValue( "VoteDate", true ) );
+			_fld__PollID  = GuidValueAttribute.ValueFromDS( serInfo.GetValue( "PollID", false ) );
+			_org__PollID  = GuidValueAttribute.ValueFromDS( serInfo.GetValue( "PollID", true ) );
 			_fld__Poll.Unresolve();
 		}
 

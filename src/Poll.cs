@@ -501,26 +501,26 @@ public virtual Relation__Ips Ips_static{
         protected virtual void nn_LoadDSData(Nolics.ORMapper.Base.OdbSerializationLoad serInfo){
             // Each column is read twice: false gives the current value for _fld__ and true the
             // original for _org__, so original values come back along with the current ones.
-            this._fld__ID=(System.Guid)Nolics.ORMapper.Base.GuidValueAttribute.ValueFromDS((object)serInfo.GetValue("ID", false));
-            this._org__ID=(System.Guid)Nolics.ORMapper.Base.GuidValueAttribute.ValueFromDS((object)serInfo.GetValue("ID", true));
-            this._fld__Title=(System.String)((System.String)(serInfo.GetValue("Title", false)));
-            this._org__Title=(System.String)((System.String)(serInfo.GetValue("Title", true)));
-            this._fld__VoterNumber=(System.Int32)Nolics.ORMapper.Base.IntegerValueAttribute.ValueFromDS((object)serInfo.GetValue("VoterNumber", false));
-            this._org__VoterNumber=(System.Int32)Nolics.ORMapper.Base.IntegerValueAttribute.ValueFromDS((object)serInfo.GetValue("VoterNumber", true));
-            this._fld__ResultsBoxDisplayCounter=(System.Int32)Nolics.ORMapper.Base.IntegerValueAttribute.ValueFromDS((object)serInfo.GetValue("ResultsBoxDisplayCounter", false));
-            this._org__ResultsBoxDisplayCounter=(System.Int32)Nolics.ORMapper.Base.IntegerValueAttribute.ValueFromDS((object)serInfo.GetValue("ResultsBoxDisplayCounter", true));
-            this._fld__CreationDate=(System.DateTime)Telerik.DataAccess.CustomTypes.UtcDateTimeValueAttribute.ValueFromDS((object)serInfo.GetValue("CreationDate", false));
-            this._org__CreationDate=(System.DateTime)Telerik.DataAccess.CustomTypes.UtcDateTimeValueAttribute.ValueFromDS((object)serInfo.GetValue("CreationDate", true));
-            this._fld__LastModified=(System.DateTime)Telerik.DataAccess.CustomTypes.UtcDateTimeValueAttribute.ValueFromDS((object)serInfo.GetValue("LastModified", false));
-            this._org__LastModified=(System.DateTime)Telerik.DataAccess.CustomTypes.UtcDateTimeValueAttribute.ValueFromDS((object)serInfo.GetValue("LastModified", true));
-            this._fld__Archive=(System.Boolean)Nolics.ORMapper.Base.BooleanValueAttribute.ValueFromDS((object)serInfo.GetValue("Archive", false));
-            this._org__Archive=(System.Boolean)Nolics.ORMapper.Base.BooleanValueAttribute.ValueFromDS((object)serInfo.GetValue("Archive", true));
-            this._fld__Activated=(System.Boolean)Nolics.ORMapper.Base.BooleanValueAttribute.ValueFromDS((object)serInfo.GetValue("Activated", false));
-            this._org__Activated=(System.Boolean)Nolics.ORMapper.Base.BooleanValueAttribute.ValueFromDS((object)serInfo.GetValue("Activated", true));
-            this._fld__Owner=(System.String)((System.String)(serInfo.GetValue("Owner", false)));
-            this._org__Owner=(System.String)((System.String)(serInfo.GetValue("Owner", true)));
-            this._fld__CultureID=(System.Int32)Nolics.ORMapper.Base.IntegerValueAttribute.ValueFromDS((object)serInfo.GetValue("CultureID", false));
-            this._org__CultureID=(System.Int32)Nolics.ORMapper.Base.IntegerValueAttribute.ValueFromDS((object)serInfo.GetValue("CultureID", true));
+            this._fld__ID=Nolics.ORMapper.Base.GuidValueAttribute.ValueFromDS(serInfo.GetValue("ID", false));
+            this._org__ID=Nolics.ORMapper.Base.GuidValueAttribute.ValueFromDS(serInfo.GetValue("ID", true));
+            this._fld__Title=(System.String)serInfo.GetValue("Title", false);
+            this._org__Title=(System.String)serInfo.GetValue("Title", true);
+            this._fld__VoterNumber=Nolics.ORMapper.Base.IntegerValueAttribute.ValueFromDS(serInfo.GetValue("VoterNumber", false));
+            this._org__VoterNumber=Nolics.ORMapper.Base.IntegerValueAttribute.ValueFromDS(serInfo.GetValue("VoterNumber", true));
+            this._fld__ResultsBoxDisplayCounter=Nolics.ORMapper.Base.IntegerValueAttribute.ValueFromDS(serInfo.GetValue("ResultsBoxDisplayCounter", false));
+            this._org__ResultsBoxDisplayCounter=Nolics.ORMapper.Base.IntegerValueAttribute.ValueFromDS(serInfo.GetValue("ResultsBoxDisplayCounter", true));
+            this._fld__CreationDate=Telerik.DataAccess.CustomTypes.UtcDateTimeValueAttribute.ValueFromDS(serInfo.GetValue("CreationDate", false));
+            this._org__CreationDate=Telerik.DataAccess.CustomTypes.UtcDateTimeValueAttribute.ValueFromDS(serInfo.GetValue("CreationDate", true));
+            this._fld__LastModified=Telerik.DataAccess.CustomTypes.UtcDateTimeValueAttribute.ValueFromDS(serInfo.GetValue("LastModified", false));
+            this._org__LastModified=Telerik.DataAccess.CustomTypes.UtcDateTimeValueAttribute.ValueFromDS(serInfo.GetValue("LastModified", true));
+            this._fld__Archive=Nolics.ORMapper.Base.BooleanValueAttribute.ValueFromDS(serInfo.GetValue("Archive", false));
+            this._org__Archive=Nolics.ORMapper.Base.BooleanValueAttribute.ValueFromDS(serInfo.GetValue("Archive", true));
+            this._fld__Activated=Nolics.ORMapper.Base.BooleanValueAttribute.ValueFromDS(serInfo.GetValue("Activated", false));
+            this._org__Activated=Nolics.ORMapper.Base.BooleanValueAttribute.ValueFromDS(serInfo.GetValue("Activated", true));
+            this._fld__Owner=(System.String)serInfo.GetValue("Owner", false);
+            this._org__Owner=(System.String)serInfo.GetValue("Owner", true);
+            this._fld__CultureID=Nolics.ORMapper.Base.IntegerValueAttribute.ValueFromDS(serInfo.GetValue("CultureID", false));
+            this._org__CultureID=Nolics.ORMapper.Base.IntegerValueAttribute.ValueFromDS(serInfo.GetValue("CultureID", true));
                     // Both relations are recreated unloaded on every load. nn_LoadedDSData fills
                     // them afterwards.
                     this._fld__Questions=new Relation__Questions(this, "Poll"	
