@@ -522,9 +522,8 @@ namespace Telerik.Polls.Data
 
             // Each answer is moved out of any other transaction and into the question's
             // transaction, so one Commit writes the question and its answers together.
-            foreach (var odbAnswer in ((Question)odbClass).Answers)
+            foreach (IOdbClass odbAnswerClass in ((Question)odbClass).Answers)
             {
-                IOdbClass odbAnswerClass = odbAnswer;
                 if(odbAnswerClass == null)
                 {
                     throw new NotSupportedException(string.Format(Messages.NotSupportedType, odbAnswerClass.GetType().Name));

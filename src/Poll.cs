@@ -740,19 +740,17 @@ public virtual Relation__Ips Ips_static{
         /// </summary>
         public void DeleteObject(){
             // Deletes only the questions; IP addresses are left in place.
-            Telerik.Polls.Data.Poll __obj = this;
-            
             Nolics.ORMapper.Base.Transaction __tran = ((Nolics.ORMapper.Base.IOdbClass)this).CurrentTransaction;
             
 
             // Reading Questions.Count refreshes the relation, so the copy taken from
             // Questions_static below holds current rows.
-            if((__obj.Questions.Count>0)){
+            if((this.Questions.Count>0)){
                 System.Collections.Generic.List<Telerik.Polls.Data.Question> __qi;
             
                 // The questions are copied into a list first, so the loop walks a fixed snapshot
                 // while the deletes run.
-                __qi = new System.Collections.Generic.List<Telerik.Polls.Data.Question>(__obj.Questions_static);
+                __qi = new System.Collections.Generic.List<Telerik.Polls.Data.Question>(this.Questions_static);
                 foreach(Telerik.Polls.Data.Question __walk in __qi){
                     
                     // Each question joins the poll's current transaction before Delete, so the
@@ -869,10 +867,9 @@ public virtual Relation__Ips Ips_static{
 	/// the current user name from UserManager.
 	/// </summary>
 	public void CreateObject(Nolics.ORMapper.Base.OdbDataProvider provider) {
-            Telerik.Polls.Data.Poll obj = this;
 			this.CreationDate = System.DateTime.Now;
 			this.LastModified = System.DateTime.Now;
-            obj.Owner = Telerik.Security.UserManager.GetCurrentUserName();
+			this.Owner = Telerik.Security.UserManager.GetCurrentUserName();
 	}
 
 

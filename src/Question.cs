@@ -70,9 +70,7 @@ namespace Telerik.Polls.Data
 		/// <summary>The event occurs when a QuestionData object is created in the data
 		/// source. You could perform some additional actions when creating object here.</summary>
 		/// <param name="provider">the data provider</param>
-		public void CreateObject(OdbDataProvider provider) {
-			Transaction tran = ((IOdbClass)this).CurrentTransaction;
-		}
+		public void CreateObject(OdbDataProvider provider) { }
 		/// <summary>The event occurs before a QuestionData object is committed to the
 		/// data source. You could perform some additional actions and even prevent
 		/// saving object here.</summary>
