@@ -211,7 +211,6 @@ namespace Telerik.Polls.Data {
 			serInfo.SetValue("Text",this,_fld__Text,_org__Text,typeof(System.String));
 			serInfo.SetValue("SortOrder",this,IntegerValueAttribute.ValueToDS(_fld__SortOrder),IntegerValueAttribute.ValueToDS(_org__SortOrder),typeof(System.Int32));
 			serInfo.SetValue("Layout",this,(int)_fld__Layout,(int)_org__Layout,typeof(System.Int32));
-			serInfo.SetValue("Layout",this,_fld__Layout,_org__Layout,typeof(System.Int32));
 			serInfo.SetValue("PollID",this,GuidValueAttribute.ValueToDS(_fld__PollID),GuidValueAttribute.ValueToDS(_org__PollID),typeof(System.Guid));
 		}
 		public virtual void Create(Transaction tran,OdbDataProvider provider, ObDataCache cache) {
